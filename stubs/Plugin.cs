@@ -1,8 +1,11 @@
-// Stands in for the browser plug-in: it starts the App as if served from 127.0.0.1, presses
-// "Get images" and prints the address of each picture that the page lists.
+// Stands in for the browser plug-in and the web site that serves the application on 127.0.0.1:
+// it uploads the files named, presses "Get images" and fetches each picture that the page lists.
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using System.Windows.Controls;
 using SilverlightApplication5;
 
@@ -14,19 +17,56 @@ namespace System.Windows
         {
             TcpListener portFinder = new TcpListener(IPAddress.Loopback, 0);
             portFinder.Start();
-            int port = ((IPEndPoint)portFinder.LocalEndpoint).Port;
+            string siteUrl = "http://127.0.0.1:" + ((IPEndPoint)portFinder.LocalEndpoint).Port + "/";
             portFinder.Stop();
+            HttpListener site = new HttpListener();
+            site.Prefixes.Add(siteUrl);
+            site.Start();
+            string root = Directory.CreateTempSubdirectory().FullName;
+            Task.Run(() => Serve(site, root));
 
             App application = new App();
-            application.Host.Source = new Uri("http://127.0.0.1:" + port + "/ClientBin/SilverlightApplication5.xap");
+            application.Host.Source = new Uri(siteUrl + "ClientBin/SilverlightApplication5.xap");
             application.RaiseStartup();
             MainPage page = (MainPage)application.RootVisual;
+            if (filePaths.Length > 0)
+            {
+                page.RadUpload1.Upload(filePaths);
+            }
             ((StackPanel)page.Content).Children.OfType<Button>().Single().Press();
             foreach (DataItem item in ((MainViewModel)page.DataContext).UploadedItems)
             {
-                Console.WriteLine(item.ImageSource.UriSource.AbsoluteUri);
+                HttpResponseMessage response = new HttpClient().GetAsync(item.ImageSource.UriSource).Result;
+                Console.WriteLine(item.ImageSource.UriSource.AbsoluteUri + " " + (int)response.StatusCode + " " + response.Content.ReadAsByteArrayAsync().Result.Length + " bytes");
             }
             application.RaiseExit();
+            site.Stop();
+        }
+
+        // A POST saves its body as TARGETFOLDER/NAME under the root; a GET answers the file at its path.
+        private static void Serve(HttpListener site, string root)
+        {
+            while (true)
+            {
+                HttpListenerContext context = site.GetContext();
+                HttpListenerRequest request = context.Request;
+                string path = Path.Join(root, Uri.UnescapeDataString(request.Url.AbsolutePath));
+                if (request.HttpMethod == "POST")
+                {
+                    path = Path.Join(root, request.QueryString["folder"], request.QueryString["name"]);
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllBytes(path, new BinaryReader(request.InputStream).ReadBytes((int)request.ContentLength64));
+                }
+                else if (File.Exists(path))
+                {
+                    context.Response.OutputStream.Write(File.ReadAllBytes(path));
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.Close();
+            }
         }
     }
 }

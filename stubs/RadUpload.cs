@@ -1,6 +1,8 @@
 // Stands in for Telerik's RadUpload control: only what MainPage.xaml.cs and its XAML use.
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.Upload;
@@ -16,6 +18,21 @@ namespace Telerik.Windows.Controls
         public UploadSession CurrentSession { get; private set; }
 
         public event RoutedEventHandler UploadFinished;
+
+        // Plays the user who picks these files in the control's dialog and presses its upload button.
+        public void Upload(string[] filePaths)
+        {
+            this.CurrentSession = new UploadSession();
+            HttpClient client = new HttpClient();
+            foreach (string filePath in filePaths)
+            {
+                FileInfo file = new FileInfo(filePath);
+                string query = "?folder=" + Uri.EscapeDataString(this.TargetFolder) + "&name=" + Uri.EscapeDataString(file.Name);
+                client.PostAsync(new Uri(Application.Current.Host.Source, this.UploadServiceUrl + query), new ByteArrayContent(File.ReadAllBytes(filePath))).Result.EnsureSuccessStatusCode();
+                this.CurrentSession.UploadedFiles.Add(file);
+            }
+            this.UploadFinished?.Invoke(this, new RoutedEventArgs());
+        }
     }
 }
 

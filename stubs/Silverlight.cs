@@ -67,14 +67,10 @@ namespace System.Windows
 
         private static void BuildElement(object component, object element, XElement markup)
         {
-            foreach (XAttribute attribute in markup.Attributes())
+            foreach (XAttribute attribute in markup.Attributes().Where(attribute => !attribute.IsNamespaceDeclaration && !attribute.Value.StartsWith("{")))
             {
                 string name = attribute.Name.LocalName;
                 var namedEvent = element.GetType().GetEvent(name);
-                if (attribute.IsNamespaceDeclaration || name == "Class" || attribute.Value.StartsWith("{"))
-                {
-                    continue;
-                }
                 if (name == "Name")
                 {
                     ((FrameworkElement)component).NamedElements[attribute.Value] = element;
@@ -83,7 +79,7 @@ namespace System.Windows
                 {
                     namedEvent.AddEventHandler(element, Delegate.CreateDelegate(namedEvent.EventHandlerType, component, attribute.Value));
                 }
-                else
+                else if (name != "Class")
                 {
                     element.GetType().GetProperty(name).SetValue(element, attribute.Value);
                 }
