@@ -27,19 +27,19 @@ namespace System.Windows
 
             App application = new App();
             application.Host.Source = new Uri(siteUrl + "ClientBin/SilverlightApplication5.xap");
-            application.RaiseStartup();
+            application.RunStep(application.RaiseStartup);
             MainPage page = (MainPage)application.RootVisual;
             if (filePaths.Length > 0)
             {
-                page.RadUpload1.Upload(filePaths);
+                application.RunStep(() => page.RadUpload1.Upload(filePaths));
             }
-            ((StackPanel)page.Content).Children.OfType<Button>().Single().Press();
+            application.RunStep(((StackPanel)page.Content).Children.OfType<Button>().Single().Press);
             foreach (DataItem item in ((MainViewModel)page.DataContext).UploadedItems)
             {
                 HttpResponseMessage response = new HttpClient().GetAsync(item.ImageSource.UriSource).Result;
                 Console.WriteLine(item.ImageSource.UriSource.AbsoluteUri + " " + (int)response.StatusCode + " " + response.Content.ReadAsByteArrayAsync().Result.Length + " bytes");
             }
-            application.RaiseExit();
+            application.RunStep(application.RaiseExit);
             site.Stop();
         }
 

@@ -58,6 +58,29 @@ namespace System.Windows
             this.Exit?.Invoke(this, EventArgs.Empty);
         }
 
+        // Runs one of the plug-in's steps: an exception that escapes it goes to UnhandledException
+        // and on only when no handler handled it; then the dispatcher runs what was queued, in order.
+        internal void RunStep(Action step)
+        {
+            try
+            {
+                step();
+            }
+            catch (Exception exception)
+            {
+                var arguments = new ApplicationUnhandledExceptionEventArgs { ExceptionObject = exception };
+                this.UnhandledException?.Invoke(this, arguments);
+                if (!arguments.Handled)
+                {
+                    throw;
+                }
+            }
+            while (Deployment.Current.Dispatcher.QueuedActions.TryDequeue(out Action action))
+            {
+                action();
+            }
+        }
+
         public static void LoadComponent(object component, Uri resourceLocator)
         {
             // The XAML is embedded under its file name, the part after "component/".
@@ -102,11 +125,11 @@ namespace System.Windows
 
     public class Dispatcher
     {
-        private readonly Queue<Action> queuedActions = new Queue<Action>();
+        internal readonly Queue<Action> QueuedActions = new Queue<Action>();
 
         public void BeginInvoke(Action action)
         {
-            this.queuedActions.Enqueue(action);
+            this.QueuedActions.Enqueue(action);
         }
     }
 
@@ -184,9 +207,11 @@ namespace System.Windows.Browser
 {
     public class HtmlWindow
     {
+        // No page runs scripts here, so the script goes to standard error, where the page would show the error.
         public object Eval(string script)
         {
-            throw new NotSupportedException();
+            Console.Error.WriteLine(script);
+            return null;
         }
     }
 

@@ -36,6 +36,16 @@ namespace Tests
             Assert.Matches(@"^http://127\.0\.0\.1:\d+/UserUploads/b%20c\.png 200 5 bytes$", lines[1]);
         }
 
+        [Fact]
+        public void ReportsAnUnhandledErrorToThePageScript()
+        {
+            StringWriter errors = new StringWriter();
+            Console.SetError(errors);
+            Run("no/such\"file.png");
+            Assert.StartsWith("throw new Error(\"Unhandled Error in Silverlight Application ", errors.ToString());
+            Assert.Contains("no/such'file.png", errors.ToString());
+        }
+
         [Theory]
         [InlineData("http://other/H", "http://other/H")]
         [InlineData("/H", "http://site/H")]
