@@ -1,4 +1,4 @@
-// Stands in for the code that the Silverlight build generates from App.xaml and MainPage.xaml.
+// Stands in for the code that the Silverlight build generates from the XAML.
 using System;
 using System.Windows;
 using Telerik.Windows.Controls;
@@ -7,10 +7,7 @@ namespace SilverlightApplication5
 {
     public partial class App
     {
-        public void InitializeComponent()
-        {
-            Application.LoadComponent(this, new Uri("/SilverlightApplication5;component/App.xaml", UriKind.Relative));
-        }
+        public void InitializeComponent() => Application.LoadComponent(this, new Uri("/SilverlightApplication5;component/App.xaml", UriKind.Relative));
     }
 
     public partial class MainPage

@@ -1,4 +1,4 @@
-// Stands in for Telerik's RadUpload control: only what MainPage.xaml.cs and its XAML use.
+// Stands in for Telerik's RadUpload control.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,16 +19,15 @@ namespace Telerik.Windows.Controls
 
         public event RoutedEventHandler UploadFinished;
 
-        // Plays the user who picks these files in the control's dialog and presses its upload button.
+        // Plays the user who picks these files in the control's dialog and presses upload.
         public void Upload(string[] filePaths)
         {
             this.CurrentSession = new UploadSession();
-            HttpClient client = new HttpClient();
             foreach (string filePath in filePaths)
             {
-                FileInfo file = new FileInfo(filePath);
+                var file = new FileInfo(filePath);
                 string query = "?folder=" + Uri.EscapeDataString(this.TargetFolder) + "&name=" + Uri.EscapeDataString(file.Name);
-                client.PostAsync(new Uri(Application.Current.Host.Source, this.UploadServiceUrl + query), new ByteArrayContent(File.ReadAllBytes(filePath))).Result.EnsureSuccessStatusCode();
+                new HttpClient().PostAsync(new Uri(Application.Current.Host.Source, this.UploadServiceUrl + query), new ByteArrayContent(File.ReadAllBytes(filePath))).Result.EnsureSuccessStatusCode();
                 this.CurrentSession.UploadedFiles.Add(file);
             }
             this.UploadFinished?.Invoke(this, new RoutedEventArgs());
@@ -40,6 +39,6 @@ namespace Telerik.Windows.Controls.Upload
 {
     public class UploadSession
     {
-        public List<FileInfo> UploadedFiles { get; } = new List<FileInfo>();
+        public List<FileInfo> UploadedFiles { get; } = new();
     }
 }

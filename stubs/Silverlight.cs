@@ -1,5 +1,5 @@
-// Stands in for the Silverlight runtime: only what src/ and its XAML use. Nothing is drawn, so
-// LoadComponent skips markup extensions ({Binding ...}) and property elements (A.B).
+// Stands in for the Silverlight runtime. Nothing is drawn, so its XAML loader skips {Binding ...}
+// and property elements.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
@@ -20,7 +20,6 @@ namespace System.Windows
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
         public Exception ExceptionObject { get; set; }
-
         public bool Handled { get; set; }
     }
 
@@ -31,35 +30,21 @@ namespace System.Windows
 
     public class Application
     {
+        public Application() => Current = this;
+
         public static Application Current { get; private set; }
-
-        public SilverlightHost Host { get; } = new SilverlightHost();
-
+        public SilverlightHost Host { get; } = new();
         public UIElement RootVisual { get; set; }
 
         public event EventHandler<StartupEventArgs> Startup;
-
         public event EventHandler Exit;
-
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
 
-        public Application()
-        {
-            Current = this;
-        }
+        internal void RaiseStartup() => this.Startup?.Invoke(this, new StartupEventArgs());
 
-        internal void RaiseStartup()
-        {
-            this.Startup?.Invoke(this, new StartupEventArgs());
-        }
+        internal void RaiseExit() => this.Exit?.Invoke(this, EventArgs.Empty);
 
-        internal void RaiseExit()
-        {
-            this.Exit?.Invoke(this, EventArgs.Empty);
-        }
-
-        // Runs one of the plug-in's steps: an exception that escapes it goes to UnhandledException
-        // and on only when no handler handled it; then the dispatcher runs what was queued, in order.
+        // What escapes a plug-in's step goes to UnhandledException, and on unless it was handled.
         internal void RunStep(Action step)
         {
             try
@@ -83,22 +68,20 @@ namespace System.Windows
 
         public static void LoadComponent(object component, Uri resourceLocator)
         {
-            // The XAML is embedded under its file name, the part after "component/".
-            var stream = component.GetType().Assembly.GetManifestResourceStream(resourceLocator.OriginalString.Split("component/")[1]);
-            BuildElement(component, component, XElement.Load(stream));
+            string resourceName = resourceLocator.OriginalString.Split("component/")[1];
+            BuildElement(component, component, XElement.Load(component.GetType().Assembly.GetManifestResourceStream(resourceName)));
         }
 
         private static void BuildElement(object component, object element, XElement markup)
         {
-            foreach (XAttribute attribute in markup.Attributes().Where(attribute => !attribute.IsNamespaceDeclaration && !attribute.Value.StartsWith("{")))
+            foreach (var attribute in markup.Attributes().Where(attribute => !attribute.IsNamespaceDeclaration && !attribute.Value.StartsWith("{")))
             {
                 string name = attribute.Name.LocalName;
-                var namedEvent = element.GetType().GetEvent(name);
                 if (name == "Name")
                 {
                     ((FrameworkElement)component).NamedElements[attribute.Value] = element;
                 }
-                else if (namedEvent != null)
+                else if (element.GetType().GetEvent(name) is { } namedEvent)
                 {
                     namedEvent.AddEventHandler(element, Delegate.CreateDelegate(namedEvent.EventHandlerType, component, attribute.Value));
                 }
@@ -107,7 +90,7 @@ namespace System.Windows
                     element.GetType().GetProperty(name).SetValue(element, attribute.Value);
                 }
             }
-            foreach (XElement childMarkup in markup.Elements().Where(child => !child.Name.LocalName.Contains('.')))
+            foreach (var childMarkup in markup.Elements().Where(child => !child.Name.LocalName.Contains('.')))
             {
                 var child = (UIElement)Activator.CreateInstance(typeof(Application).Assembly.GetTypes().First(type => type.Name == childMarkup.Name.LocalName));
                 BuildElement(component, child, childMarkup);
@@ -125,19 +108,15 @@ namespace System.Windows
 
     public class Dispatcher
     {
-        internal readonly Queue<Action> QueuedActions = new Queue<Action>();
+        internal readonly Queue<Action> QueuedActions = new();
 
-        public void BeginInvoke(Action action)
-        {
-            this.QueuedActions.Enqueue(action);
-        }
+        public void BeginInvoke(Action action) => this.QueuedActions.Enqueue(action);
     }
 
     public class Deployment
     {
-        public static Deployment Current { get; } = new Deployment();
-
-        public Dispatcher Dispatcher { get; } = new Dispatcher();
+        public static Deployment Current { get; } = new();
+        public Dispatcher Dispatcher { get; } = new();
     }
 
     public class UIElement
@@ -146,14 +125,11 @@ namespace System.Windows
 
     public class FrameworkElement : UIElement
     {
-        internal readonly Dictionary<string, object> NamedElements = new Dictionary<string, object>();
+        internal readonly Dictionary<string, object> NamedElements = new();
 
         public object DataContext { get; set; }
 
-        public object FindName(string name)
-        {
-            return this.NamedElements[name];
-        }
+        public object FindName(string name) => this.NamedElements[name];
     }
 }
 
@@ -170,7 +146,7 @@ namespace System.Windows.Controls
 
     public class StackPanel : FrameworkElement
     {
-        public List<UIElement> Children { get; } = new List<UIElement>();
+        public List<UIElement> Children { get; } = new();
     }
 
     public class ItemsControl : Control
@@ -183,10 +159,7 @@ namespace System.Windows.Controls
 
         public event RoutedEventHandler Click;
 
-        public void Press()
-        {
-            this.Click?.Invoke(this, new RoutedEventArgs());
-        }
+        public void Press() => this.Click?.Invoke(this, new RoutedEventArgs());
     }
 }
 
@@ -194,12 +167,9 @@ namespace System.Windows.Media.Imaging
 {
     public class BitmapImage
     {
-        public Uri UriSource { get; set; }
+        public BitmapImage(Uri uriSource) => this.UriSource = uriSource;
 
-        public BitmapImage(Uri uriSource)
-        {
-            this.UriSource = uriSource;
-        }
+        public Uri UriSource { get; set; }
     }
 }
 
@@ -207,7 +177,7 @@ namespace System.Windows.Browser
 {
     public class HtmlWindow
     {
-        // No page runs scripts here, so the script goes to standard error, where the page would show the error.
+        // No page runs scripts here: the script goes to standard error, where the error would show.
         public object Eval(string script)
         {
             Console.Error.WriteLine(script);
@@ -217,7 +187,7 @@ namespace System.Windows.Browser
 
     public static class HtmlPage
     {
-        public static HtmlWindow Window { get; } = new HtmlWindow();
+        public static HtmlWindow Window { get; } = new();
     }
 }
 
