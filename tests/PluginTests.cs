@@ -22,7 +22,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void ListsEachUploadedPicture()
+    public void ListsEachUploadedPictureAsTheSiteServesIt()
     {
         File.WriteAllText("a.png", "abc");
         File.WriteAllText("b c.png", "hello");
@@ -30,7 +30,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void ReportsUnhandledErrorsToThePage()
+    public void ReportsAnUnhandledErrorToThePageScript()
     {
         var errors = new StringWriter();
         Console.SetError(errors);
@@ -46,7 +46,7 @@ public class PluginTests
     [InlineData("../H", "http://site/app/H")]
     [InlineData("../../../../H", "http://site/H")]
     [InlineData("H", "http://site/H")]
-    public void ConstructAbsoluteUriResolvesEachForm(string url, string expected)
+    public void ConstructAbsoluteUriResolvesEachFormAgainstThePackage(string url, string expected)
     {
         new App().Host.Source = new Uri("http://site/app/bin/A.xap");
         Assert.Equal(expected, typeof(MainPage).GetMethod("ConstructAbsoluteUri", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new Uri(url, UriKind.RelativeOrAbsolute) }).ToString());
