@@ -14,7 +14,7 @@ namespace SilverlightApplication5
 {
     public partial class MainPage : UserControl
     {
-        private List<string> uplaodedFileNames;
+        private List<string> uploadedFileNames;
         
         public MainPage()
         {
@@ -29,14 +29,14 @@ namespace SilverlightApplication5
 
             // Nothing is loaded until an upload has finished; clicking again appends duplicate
             // items.
-            if (uplaodedFileNames == null)
+            if (uploadedFileNames == null)
             {
                 return;
             }
             
             Uri url = ConstructAbsoluteUri(new Uri(RadUpload1.UploadServiceUrl, UriKind.RelativeOrAbsolute));
 
-            foreach (string fileName in uplaodedFileNames)
+            foreach (string fileName in uploadedFileNames)
             {
                 string uploadUrl = url.AbsoluteUri.Remove(url.AbsoluteUri.LastIndexOf("/")) + RadUpload1.TargetFolder + "/" + fileName;
 
@@ -122,12 +122,12 @@ namespace SilverlightApplication5
         {
             // Each finished session replaces the earlier list, so only the latest session's files
             // are shown.
-            this.uplaodedFileNames = new List<string>();
+            this.uploadedFileNames = new List<string>();
             var uploadedFiles = (sender as RadUpload).CurrentSession.UploadedFiles;
 
             foreach (var file in uploadedFiles)
             {
-                this.uplaodedFileNames.Add(file.Name);
+                this.uploadedFileNames.Add(file.Name);
             }
         }
     }
