@@ -54,7 +54,7 @@ namespace SilverlightApplication5
                 string scheme = applicationUri.AbsoluteUri.Remove(applicationUri.AbsoluteUri.Length - applicationUri.AbsolutePath.Length);
                 // RemoveLastNode never trims below this length, so "../" chains cannot climb past
                 // the host.
-                int cutofLenght = scheme.Length;
+                int cutoffLength = scheme.Length;
                 string urlAsString = url.OriginalString;
                 if (urlAsString.StartsWith("/", StringComparison.OrdinalIgnoreCase))
                 {
@@ -77,11 +77,11 @@ namespace SilverlightApplication5
                 {
                     // The first call drops the package file name; each "../" then drops one more
                     // folder.
-                    scheme = RemoveLastNode(applicationUri.AbsoluteUri, "/", cutofLenght);
+                    scheme = RemoveLastNode(applicationUri.AbsoluteUri, "/", cutoffLength);
                     while (urlAsString.StartsWith("../", StringComparison.OrdinalIgnoreCase))
                     {
                         urlAsString = urlAsString.Remove(0, 3);
-                        scheme = RemoveLastNode(scheme, "/", cutofLenght);
+                        scheme = RemoveLastNode(scheme, "/", cutoffLength);
                     }
                     scheme += "/";
                 }
